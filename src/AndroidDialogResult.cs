@@ -1,0 +1,12 @@
+/// <summary>
+/// Zero is YES, so an unset field reads as a yes.
+/// </summary>
+public enum AndroidDialogResult
+{
+	YES = 0,
+	NO = 1,
+	RATED = 2,
+	REMIND = 3,
+	DECLINED = 4,
+	CLOSED = 5
+}

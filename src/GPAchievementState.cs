@@ -1,0 +1,9 @@
+/// <summary>
+/// Zero is STATE_UNLOCKED, so an unset field reads as unlocked.
+/// </summary>
+public enum GPAchievementState
+{
+	STATE_UNLOCKED = 0,
+	STATE_REVEALED = 1,
+	STATE_HIDDEN = 2
+}

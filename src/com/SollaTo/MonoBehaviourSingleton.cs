@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace com.SollaTo {
+    public abstract class MonoBehaviourSingleton<T> : MonoBehaviour where T : MonoBehaviour {
+
+        private static T instance;
+
+        public static T Instance {
+            get {
+                if (instance != null)
+                    return instance;
+                return instance = GetMonoBehaviourSingleton();
+            }
+        }
+
+        protected abstract T Typed { get; }
+
+        protected virtual void Awake() {
+            instance = Typed;
+        }
+
+        public static T GetMonoBehaviourSingleton(string gameObjectPrefix = "_singleton_") 
+        {
+            var contributor = FindObjectOfType<T>();
+            if (contributor != null)
+                return contributor;
+
+            var gameObject = new GameObject(
+                gameObjectPrefix + typeof(T).Name
+            );
+            contributor = gameObject.AddComponent<T>();
+            return contributor;
+        }
+
+    }
+}
