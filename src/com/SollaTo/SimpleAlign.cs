@@ -28,7 +28,7 @@ namespace com.SollaTo {
         [ContextMenu("searchObjectsInChildren()")]
         private void SearchObjectsInChildren()
         {
-            throw new NotImplementedException("Needs to import the UnityUtil from the framework in the other project xD");
+            objects = transform.Cast<Transform>().ToArray();
         }
 
     }

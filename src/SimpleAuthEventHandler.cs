@@ -1,0 +1,1 @@
+public delegate void SimpleAuthEventHandler(SimpleAuth sender, SimpleAuthEventArgs args);
