@@ -116,7 +116,9 @@ public class RuntimeStringClassCreator {
 
         private string RandomFakeTriggerer {
             get {
-                return "public static string " + UniqueMemberName(RandomMemberName, usedNames) + "(){"
+                var name = UniqueMemberName(RandomMemberName, usedNames);
+                usedNames.Add(name);
+                return "public static string " + name + "(){"
                     + Definition.GetFakeInvokation(definitions, definitions.Count)
                 + "}";
             }

@@ -39,13 +39,13 @@ public class SimpleAuth : MonoBehaviour {
     [ContextMenu("Auth")]
     public void Auth()
     {
-        attempts += 1;
         if (!HasRemainingAttempts) {
             AuthFinished(this, new SimpleAuthEventArgs(false, false) {
                 message = "Error: Max attempts reached!"
             });
             return;
         }
+        attempts += 1;
 
         StopCoroutine(AuthInternalFunc);
         StartCoroutine(AuthInternalFunc);

@@ -104,7 +104,7 @@ namespace com.SollaTo {
             fromPos.y = yFrom == Axis.X ? origFromPos.x : yFrom == Axis.Y ? origFromPos.y : origFromPos.z;
             fromPos.z = zFrom == Axis.X ? origFromPos.x : zFrom == Axis.Y ? origFromPos.y : origFromPos.z;
 
-            Vector3 cpTo = fromSpace == Space.Self ? copyTo.localPosition : copyTo.position;
+            Vector3 cpTo = toSpace == Space.Self ? copyTo.localPosition : copyTo.position;
             
             if (copyX) {
                 cpTo.x = curve.Evaluate(Math.Relative01FromAbsolute(fromPos.x, targetMin.x, targetMax.x));

@@ -21,13 +21,13 @@ namespace HutongGames.PlayMaker.Actions
         public SimpleAuth simpleAuth;
 
         /// <summary>
-        /// Only these three fields are cleared; authDeniedAndNoMoreAttempts keeps its value across
-        /// Reset.
+        /// Clears every field.
         /// </summary>
         public override void Reset()
         {
             authGranted = null;
             authDenied = null;
+            authDeniedAndNoMoreAttempts = null;
             simpleAuth = null;
         }
 
