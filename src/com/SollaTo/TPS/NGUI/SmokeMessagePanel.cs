@@ -26,11 +26,11 @@ namespace com.SollaTo.TPS.NGUI
         public void CreateMessage(string message)
         {
             var newMessage = Instantiate(messageTemplate);
-            newMessage.gameObject.SetActive(true);
             newMessage.label.text = message;
             newMessage.transform.parent = transform;
             newMessage.transform.CopyLocalTransforms(messageTemplate.transform);
             newMessage.label.transform.CopyLocalTransforms(messageTemplate.label.transform);
+            newMessage.gameObject.SetActive(true);
 
             // Trimmed before shifting so the destroyed oldest label is not moved.
             RemoveLastLabelIfTooManyLabels();

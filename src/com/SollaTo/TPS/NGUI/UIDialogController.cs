@@ -75,6 +75,7 @@ namespace com.SollaTo.TPS.NGUI
             // The copy goes under the template's parent, not dialogsContainer.
             newDialog.transform.parent = dialogPanelTemplate.transform.parent;
             newDialog.transform.CopyLocalTransforms(dialogPanelTemplate.transform);
+            newDialog.gameObject.SetActive(true);
 
             // The dim shows only when the first dialog opens and hides when the last one is
             // destroyed.
