@@ -299,11 +299,6 @@ namespace UnityEngine
             get { return children.Count; }
         }
 
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         public Transform FindChild(string childName)
         {
             return children.FirstOrDefault(c => c.name == childName);

@@ -77,12 +77,6 @@ namespace UnityEngine
             return a + (b - a) * Mathf.Clamp01(t);
         }
 
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            var distance = Distance(current, target);
-            return distance <= maxDistanceDelta || distance == 0 ? target : current + (target - current) * (maxDistanceDelta / distance);
-        }
-
         public override string ToString()
         {
             return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z);
@@ -106,8 +100,6 @@ namespace UnityEngine
         }
 
         public static Color white { get { return new Color(1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
         public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f); } }
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color cyan { get { return new Color(0, 1, 1); } }
@@ -166,17 +158,7 @@ namespace UnityEngine
     {
         public static float Clamp01(float value)
         {
-            return Clamp(value, 0, 1);
-        }
-
-        public static float Clamp(float value, float min, float max)
-        {
-            return value < min ? min : value > max ? max : value;
-        }
-
-        public static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * Clamp01(t);
+            return value < 0 ? 0 : value > 1 ? 1 : value;
         }
 
         public static float MoveTowards(float current, float target, float maxDelta)
@@ -243,11 +225,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return min >= max ? min : random.Next(min, max);
-        }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)random.NextDouble() * (max - min);
         }
     }
 
