@@ -23,80 +23,61 @@ public class UIButton : UIButtonColor
     public List<EventDelegate> onClick = new List<EventDelegate>();
 }
 
-public class UIToggle : MonoBehaviour
+/// <summary>A control whose changed value runs onChange with the static current set to it.</summary>
+public abstract class UIValueControl<TControl, TValue> : MonoBehaviour where TControl : UIValueControl<TControl, TValue>
 {
-    public static UIToggle current;
+    public static TControl current;
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    [SerializeField] bool mValue;
+    [SerializeField] protected TValue mValue;
 
-    public bool value
+    public TValue value
     {
         get { return mValue; }
         set
         {
-            if (mValue == value)
+            value = Limit(value);
+            if (Equals(mValue, value))
             {
                 return;
             }
             mValue = value;
-            UIToggle previous = current;
-            current = this;
+            TControl previous = current;
+            current = (TControl)this;
             EventDelegate.Execute(onChange);
             current = previous;
         }
     }
-}
 
-public class UIInput : MonoBehaviour
-{
-    public static UIInput current;
-
-    public List<EventDelegate> onChange = new List<EventDelegate>();
-    [SerializeField] string mValue = "";
-
-    public string value
+    protected virtual TValue Limit(TValue value)
     {
-        get { return mValue; }
-        set
-        {
-            if (mValue == value)
-            {
-                return;
-            }
-            mValue = value;
-            UIInput previous = current;
-            current = this;
-            EventDelegate.Execute(onChange);
-            current = previous;
-        }
+        return value;
     }
 }
 
-public class UISlider : MonoBehaviour
+public class UIToggle : UIValueControl<UIToggle, bool>
 {
-    public static UISlider current;
+}
 
-    public List<EventDelegate> onChange = new List<EventDelegate>();
-    [SerializeField] float mValue = 1f;
-
-    /// <summary>Kept within 0..1.</summary>
-    public float value
+public class UIInput : UIValueControl<UIInput, string>
+{
+    public UIInput()
     {
-        get { return mValue; }
-        set
-        {
-            float clamped = Mathf.Clamp01(value);
-            if (mValue == clamped)
-            {
-                return;
-            }
-            mValue = clamped;
-            UISlider previous = current;
-            current = this;
-            EventDelegate.Execute(onChange);
-            current = previous;
-        }
+        mValue = "";
+    }
+}
+
+/// <summary>Its value is kept within 0..1.</summary>
+public class UISlider : UIValueControl<UISlider, float>
+{
+    public UISlider()
+    {
+        mValue = 1f;
+    }
+
+    protected override float Limit(float value)
+    {
+        return Mathf.Clamp01(value);
     }
 }
 
