@@ -23,7 +23,6 @@ public class UIGrid : MonoBehaviour
 
     public Sorting sorting = Sorting.None;
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
 
     protected virtual void Update()
     {

@@ -20,11 +20,6 @@ namespace HutongGames.PlayMaker
         /// <summary>The events sent to this state machine, oldest first.</summary>
         public readonly List<FsmEvent> SentEvents = new List<FsmEvent>();
 
-        public FsmEvent LastEvent
-        {
-            get { return SentEvents.Count > 0 ? SentEvents[SentEvents.Count - 1] : null; }
-        }
-
         /// <summary>Sends an event to the state machine; a null event is ignored.</summary>
         public void Event(FsmEvent fsmEvent)
         {
