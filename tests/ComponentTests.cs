@@ -81,7 +81,7 @@ public class ComponentTests : SceneTest
         Assert.Equal("ABCBABCB", Plays(Loop(false, true), 8));
     }
 
-    [Fact] // ActivateAndDeactivate activates first, then deactivates, skipping nulls; DoDestroy removes its object at the end of the frame.
+    [Fact] // ActivateAndDeactivate activates first, then deactivates, skipping nulls; DoDestroy removes its target, not its own object, at the end of the frame.
     public void ActivateDeactivate_AndDestroy()
     {
         var s = Add<ActivateDeactivateGameObjects>();
@@ -91,14 +91,16 @@ public class ComponentTests : SceneTest
         s.toActivate = new[] { on, null, both };
         s.toDeactivate = new[] { off, null, both };
         var d = Add<DestoryGameObject>();
-        var child = Add<Animation>("c", d);
+        var target = Add<Animation>("t");
+        var child = Add<Animation>("c", target);
+        d.target = target.gameObject;
         Activate(s, d);
         s.ActivateAndDeactivate();
         Assert.Equal("True False False", $"{on.activeSelf} {off.activeSelf} {both.activeSelf}");
         d.DoDestroy();
-        Assert.True(d != null);
+        Assert.True(target != null);
         Player.Frame();
-        Assert.True(d == null && child == null);
+        Assert.True(target == null && child == null && d != null);
     }
 
     [Fact] // Only the chosen axes follow the target plus offset; UseCurrentOffset keeps the gap; a missing or lost target disables it with a warning.

@@ -7,7 +7,7 @@ namespace com.SollaTo {
 
         public void DoDestroy()
         {
-            UnityEngine.Object.Destroy(gameObject);
+            UnityEngine.Object.Destroy(target);
         }
 
     }
