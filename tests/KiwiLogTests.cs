@@ -77,7 +77,7 @@ public class KiwiLogTests : SceneTest
         finally { KiwiLogContainer.TagAdded -= onTag; }
     }
 
-    [Fact] // Output with colours, index and tag formats, the tag colour map, counts, font slider and max-logs field.
+    [Fact] // Output with colours, index and tag formats, the tag colour map, counts, font slider and max-logs field (a negative one holds none).
     public void WidgetFormatsOutput()
     {
         var w = Widget();
@@ -101,6 +101,9 @@ public class KiwiLogTests : SceneTest
         w.uiMaxLogs.value = "many";
         Assert.Equal("1", w.uiMaxLogs.value);
         Assert.Equal(1, i.maxLogs);
+        w.uiMaxLogs.value = "-1";
+        Debug.Log("none held");
+        Assert.Equal(0, KiwiLogContainer.LogCount);
     }
 
     [Fact] // Type and tag toggles hide logs after the debounce; a new tag clones a toggle into the grid; Clear.
@@ -136,7 +139,7 @@ public class KiwiLogTests : SceneTest
         Assert.Equal(2, w.uiTagTogglesGrid.transform.childCount);
     }
 
-    [Fact] // A broken format is replaced by the defaults in Awake, with an error.
+    [Fact] // A broken format is replaced by the defaults in Awake, with an error that an interceptor enabled first hands to the widget.
     public void WidgetReplacesBrokenFormat()
     {
         var w = Widget();
@@ -148,6 +151,13 @@ public class KiwiLogTests : SceneTest
         Assert.Contains(logs, l => l.StartsWith("The format of the logIndexFormat"));
         KDebug.Log("x", "t");
         Assert.Equal("0 - tag: t x\n", w.uiLogOutput.text);
+        Player.Clear();
+        w = Widget();
+        w.logTagFormat = "tag {0";
+        w.GetComponentInChildren<KiwiLogInterceptor>(true).transform.parent = null;
+        Activate(w);
+        w.uiClearButton.InvokeOnClick();
+        Assert.Equal(0, KiwiLogContainer.LogCount);
     }
 
     [Fact] // The key emits every fake log; InitRandomFakeLogs appends 20 tagged random logs.

@@ -44,7 +44,7 @@ namespace com.SollaTo.KiwiLog.Model
 			logs.Add (log);
 			LogAdded (log);
 
-			while (logs.Count > maxLogs)
+			while (logs.Count > 0 && logs.Count > maxLogs)
 			{
 				logs.RemoveAt (0);
 			}

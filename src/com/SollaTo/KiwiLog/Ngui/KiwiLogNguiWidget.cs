@@ -180,6 +180,9 @@ namespace com.SollaTo.KiwiLog.Ngui
 		
 		protected virtual void Awake ()
 		{
+			// Must exist before any LogAdded or TagAdded call, since both handlers read the map.
+			InitTagTogglersDictionary ();
+			
 			// Subscribing first, together with the early execution order, lets logs from other
 			// Awake/OnEnable calls reach this widget.
 			Subscribe ();
@@ -192,9 +195,6 @@ namespace com.SollaTo.KiwiLog.Ngui
 			
 			uiTagUntaggedToggle.transform.GetComponentInChildren <UILabel> ().text = "Untagged";
             
-			// Must exist before any LogAdded or TagAdded call, since both handlers read the map.
-			InitTagTogglersDictionary ();
-			
 			// Fetched before OnMaxLogsChanged, which writes to it.
 			kiwiLogInterceptor = MonoBehaviourSingleton<KiwiLogInterceptor>.GetMonoBehaviourSingleton (string.Empty);
 			
