@@ -88,7 +88,7 @@ public class MediaTests : SceneTest, IDisposable
         Assert.True(w.screenshotAnimator.GetBool("flash"));
     }
 
-    [Fact] // Save writes a PNG in sdcard/Pictures and toasts success; no Texture2D toasts failure.
+    [Fact] // Save writes a PNG named after the localized key in sdcard/Pictures and toasts success; no Texture2D toasts failure; the toast can be turned off.
     public void SaveTextureToGalery()
     {
         var g = Add<UISaveTextureToGalery>();
@@ -106,6 +106,14 @@ public class MediaTests : SceneTest, IDisposable
         g.uiSaveButton.InvokeOnClick();
         Assert.Equal(2, Pngs("sdcard/Pictures").Length);
         Assert.Equal(new[] { "Toast: Image saved!", "Toast: Image saved!", "Toast: Couldn't save image :'(" }, logs);
+        Localization.dictionary["photo.name"] = "Foto";
+        g.imageNameLocalizationKey = "photo.name";
+        g.nativeNotificationOnComplete = false;
+        g.uiTextureProvider.mainTexture = new Texture2D(4, 4);
+        g.uiSaveButton.InvokeOnClick();
+        Localization.dictionary.Remove("photo.name");
+        Assert.Contains("Foto.png", Pngs("sdcard/Pictures"));
+        Assert.Equal(3, logs.Count);
     }
 
     [Fact] // Share passes the localized caption, message and package, with the texture or text only.

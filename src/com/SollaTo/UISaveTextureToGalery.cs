@@ -47,14 +47,14 @@ namespace com.SollaTo
             {
                 string localizedBase = Localization.Get(imageNameLocalizationKey);
                 // An empty lookup resets the key itself, so the change stays on this component.
-                // The localized text is not used in the name; the key is.
                 if (string.IsNullOrEmpty(localizedBase))
                 {
                     imageNameLocalizationKey = "screenshot";
+                    localizedBase = Localization.Get(imageNameLocalizationKey);
                 }
                 return useDateTime
-                           ? string.Format("{0} {1}", imageNameLocalizationKey, System.DateTime.Now.ToString("yyyy-MM-dd HH.mm.ss"))
-                           : imageNameLocalizationKey;
+                           ? string.Format("{0} {1}", localizedBase, System.DateTime.Now.ToString("yyyy-MM-dd HH.mm.ss"))
+                           : localizedBase;
             }
         }
         
@@ -64,7 +64,10 @@ namespace com.SollaTo
         /// </summary>
         void OnImageSaved(UnifiedGalery.UnifiedGalerySaveResult result)
         {
-            AndroidToast.ShowToastNotification(result.isSuccess ? successNotificationMessage : failNotificationMessage);
+            if (nativeNotificationOnComplete)
+            {
+                AndroidToast.ShowToastNotification(result.isSuccess ? successNotificationMessage : failNotificationMessage);
+            }
         }
     }
 }
