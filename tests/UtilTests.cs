@@ -97,7 +97,7 @@ public class UtilTests : SceneTest
         Assert.False(IsEqualThan(1, StorageUnit.Megabyte, 1023, StorageUnit.Kilobyte));
     }
 
-    [Fact] // equal for the same pairs in any order; a missing key, other value or other count differs
+    [Fact] // equal for the same pairs in any order, null values included; a missing key, other value or other count differs
     public void DictionariesCompare()
     {
         var a = new Dictionary<string, int> { { "x", 1 }, { "y", 2 } };
@@ -105,6 +105,9 @@ public class UtilTests : SceneTest
         Assert.False(DictionaryUtil.CompareDictionaries(a, new Dictionary<string, int> { { "x", 1 }, { "z", 2 } }));
         Assert.False(DictionaryUtil.CompareDictionaries(a, new Dictionary<string, int> { { "x", 1 }, { "y", 3 } }));
         Assert.False(DictionaryUtil.CompareDictionaries(a, new Dictionary<string, int> { { "x", 1 } }));
+        var n = new Dictionary<string, string> { { "x", null } };
+        Assert.False(DictionaryUtil.CompareDictionaries(n, new Dictionary<string, string> { { "x", "a" } }));
+        Assert.True(DictionaryUtil.CompareDictionaries(n, new Dictionary<string, string> { { "x", null } }));
     }
 
     [Fact] // a missing singleton is created once; an existing one is found

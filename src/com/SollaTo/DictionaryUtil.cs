@@ -9,7 +9,8 @@ namespace com.SollaTo
     {
         /// <summary>
         /// True when the counts match and every key of d2 exists in d1 with a value equal by
-        /// Equals. Equal counts make this one-way key check enough.
+        /// object.Equals, which also takes null values. Equal counts make this one-way key check
+        /// enough.
         /// </summary>
         public static bool CompareDictionaries<TKey, TValue>(Dictionary<TKey, TValue> d1, Dictionary<TKey, TValue> d2)
         {
@@ -23,7 +24,7 @@ namespace com.SollaTo
                 {
                     return false;
                 }
-                if (!d1[key].Equals(d2[key]))
+                if (!Equals(d1[key], d2[key]))
                 {
                     return false;
                 }

@@ -46,11 +46,10 @@ namespace com.SollaTo
             get
             {
                 string localizedBase = Localization.Get(imageNameLocalizationKey);
-                // An empty lookup resets the key itself, so the change stays on this component.
+                // An empty lookup falls back to the "screenshot" text and leaves the key as set.
                 if (string.IsNullOrEmpty(localizedBase))
                 {
-                    imageNameLocalizationKey = "screenshot";
-                    localizedBase = Localization.Get(imageNameLocalizationKey);
+                    localizedBase = Localization.Get("screenshot");
                 }
                 return useDateTime
                            ? string.Format("{0} {1}", localizedBase, System.DateTime.Now.ToString("yyyy-MM-dd HH.mm.ss"))

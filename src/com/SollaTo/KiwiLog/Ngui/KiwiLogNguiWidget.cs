@@ -227,10 +227,10 @@ namespace com.SollaTo.KiwiLog.Ngui
 		{
 			try
 			{
-				// Non-numeric or empty input falls back to 1 and rewrites the field.
+				// Non-numeric, empty or out-of-range input falls back to 1 and rewrites the field.
 				kiwiLogInterceptor.maxLogs = Convert.ToInt32 (uiMaxLogs.value);
 			} 
-			catch (FormatException)
+			catch (Exception e) when (e is FormatException || e is OverflowException)
 			{
 				kiwiLogInterceptor.maxLogs = 1;
 				uiMaxLogs.value = "1";
