@@ -170,27 +170,27 @@ public class {0} {{
 
         #region Good Part
 
-        foreach (var thiString in StringSplit(returnValue, minChunkSize, maxChunkSize))
+        foreach (var chunk in StringSplit(returnValue, minChunkSize, maxChunkSize))
         {
             var n = UniqueMemberName(RandomMemberName, oi.usedNames);
             oi.usedNames.Add(n);
             oi.definitions.Add(new Definition(true, oi.definitions.Count) {
                 invokableMemberType = EnumUtil.GetRandomValue<InvokableMemberType>(),
                 memberName = n,
-                memberValue = thiString
+                memberValue = chunk
             });
         }
 
         #endregion
         #region Fake Part
 
-        foreach (var thiString in StringSplit(fakeReturnValue, minChunkSize, maxChunkSize)) {
+        foreach (var chunk in StringSplit(fakeReturnValue, minChunkSize, maxChunkSize)) {
             var n = UniqueMemberName(RandomMemberName, oi.usedNames);
             oi.usedNames.Add(n);
             oi.definitions.Add(new Definition(false, oi.definitions.Count) {
                 invokableMemberType = EnumUtil.GetRandomValue<InvokableMemberType>(),
                 memberName = n,
-                memberValue = thiString
+                memberValue = chunk
             });
         }
 
@@ -206,15 +206,15 @@ public class {0} {{
         if (string.IsNullOrEmpty(value))
             return new List<string> {""};
 
-        var ros = new List<string>();
+        var chunks = new List<string>();
 
         var start = 0;
         foreach (var split in value.Length.SumSplit(minChunk, maxChunk)) {
-            ros.Add(value.Substring(start, split));
+            chunks.Add(value.Substring(start, split));
             start += split;
         }
 
-        return ros;
+        return chunks;
     }
 
     static public string UniqueMemberName(string desiredName, List<string> usedNames)

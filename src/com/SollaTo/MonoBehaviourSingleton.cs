@@ -21,15 +21,15 @@ namespace com.SollaTo {
 
         public static T GetMonoBehaviourSingleton(string gameObjectPrefix = "_singleton_") 
         {
-            var contributor = FindObjectOfType<T>();
-            if (contributor != null)
-                return contributor;
+            var singleton = FindObjectOfType<T>();
+            if (singleton != null)
+                return singleton;
 
             var gameObject = new GameObject(
                 gameObjectPrefix + typeof(T).Name
             );
-            contributor = gameObject.AddComponent<T>();
-            return contributor;
+            singleton = gameObject.AddComponent<T>();
+            return singleton;
         }
 
     }

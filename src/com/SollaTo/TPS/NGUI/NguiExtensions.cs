@@ -141,14 +141,14 @@ namespace com.SollaTo.TPS.NGUI
 		/// Replaces every item and selects the first one. With no options the value becomes an
 		/// empty string.
 		/// </summary>
-		public static void SetOptions(this UIPopupList uiProgressId, IEnumerable<string> options)
+		public static void SetOptions(this UIPopupList uiPopupList, IEnumerable<string> options)
 		{
-			uiProgressId.Clear();
+			uiPopupList.Clear();
 			foreach (string anOption in options)
 			{
-				uiProgressId.AddItem(anOption);
+				uiPopupList.AddItem(anOption);
 			}
-			uiProgressId.value = (uiProgressId.items.Count > 0) ? uiProgressId.items[0] : string.Empty; 
+			uiPopupList.value = (uiPopupList.items.Count > 0) ? uiPopupList.items[0] : string.Empty; 
 		}
 	}
 }

@@ -38,15 +38,15 @@ namespace com.SollaTo.TPS.NGUI
             var oldLabelOffset = localExtraOffset;
             oldLabelOffset.y += newMessage.label.height;
 
-            foreach (var oldMessages in activeMessages)
+            foreach (var oldMessage in activeMessages)
             {
                 if (smoothMessages)
                 {
-                    oldMessages.SmoothOffset(oldLabelOffset, smoothStrenth);
+                    oldMessage.SmoothOffset(oldLabelOffset, smoothStrenth);
                 }
                 else
                 {
-                    oldMessages.transform.localPosition += oldLabelOffset;
+                    oldMessage.transform.localPosition += oldLabelOffset;
                 }
             }
 
