@@ -93,13 +93,8 @@ namespace com.SollaTo {
 
         protected virtual void Update()
         {
-            origFromPos = fromSpace == Space.World ? copyFrom.transform.position : copyFrom.localPosition;
+            origFromPos = fromSpace == Space.World ? copyFrom.position : copyFrom.localPosition;
 
-            fromPos = new Vector3(
-                origFromPos.x,
-                origFromPos.y,
-                origFromPos.z
-            );
             fromPos.x = xFrom == Axis.X ? origFromPos.x : xFrom == Axis.Y ? origFromPos.y : origFromPos.z;
             fromPos.y = yFrom == Axis.X ? origFromPos.x : yFrom == Axis.Y ? origFromPos.y : origFromPos.z;
             fromPos.z = zFrom == Axis.X ? origFromPos.x : zFrom == Axis.Y ? origFromPos.y : origFromPos.z;

@@ -75,7 +75,6 @@ namespace com.sollato {
             if (destroyTextureAfterUsing) {
                 DestroyObject(texture);
             }
-            yield break;
         }
 
 

@@ -268,7 +268,7 @@ namespace com.SollaTo.KiwiLog.Ngui
 			UIToggle toggler;
 
 			// Instantiating and parenting a copy of the tag template toggle.
-			toggler = ((GameObject)Instantiate (uiTagUntaggedToggle.gameObject)).GetComponent <UIToggle> ();
+			toggler = Instantiate (uiTagUntaggedToggle.gameObject).GetComponent <UIToggle> ();
 			toggler.transform.GetComponentInChildren <UILabel> ().text = addedTag;
 			toggler.name = toggler.name.Replace ("\"Untagged\"", string.Format ("\"{0}\"", addedTag));
 			toggler.value = showNewTagsByDefault;
