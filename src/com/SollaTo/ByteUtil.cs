@@ -35,17 +35,17 @@ namespace com.SollaTo
         /// </summary>
         public static long Terabyte
         {
-            get { return (long) Math.Pow(1024, 4); }
+            get { return (long) Math.Pow(Kilobyte, 4); }
         }
 
         public static long Petabyte
         {
-            get { return (long) Math.Pow(1024, 5); }
+            get { return (long) Math.Pow(Kilobyte, 5); }
         }
 
         public static long Exabyte
         {
-            get { return (long) Math.Pow(1024, 6); }
+            get { return (long) Math.Pow(Kilobyte, 6); }
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace com.SollaTo
         /// </summary>
         public static string HumanReadableByteCount(long bytes, bool si = false)
         {
-            var unit = si ? 1000 : 1024;
+            var unit = si ? 1000 : Kilobyte;
             if (bytes < unit)
             {
                 return bytes + " B";
